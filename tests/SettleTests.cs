@@ -52,6 +52,17 @@ namespace Mimerel.Tests
         }
 
         [Fact]
+        public void ANegativeMeanIsJudgedByItsSize()
+        {
+            BelievableNumber number = new BelievableNumber(3, 5);
+            number.Add(-10);
+            number.Add(-20);
+            number.Add(-30);
+            Assert.Equal(50f, number.CoefficientOfVariance);
+            Assert.False(number.IsNumberReady);
+        }
+
+        [Fact]
         public void ClearDropsTheReadingsButKeepsTheLastStatistics()
         {
             BelievableNumber number = new BelievableNumber(2, 5);

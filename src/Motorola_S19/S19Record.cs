@@ -142,12 +142,12 @@ namespace Motorola_S19
         /// <param name="Path"></param>
         public S19Record(string Path)
         {
-            // The file is opened with default sharing and is only closed if parsing reaches the
-            // end without throwing.
+            // The file is opened with default sharing and is closed when parsing ends, also when
+            // it throws.
             FileStream S19File = new FileStream(Path, FileMode.Open);
             if (S19File != null)
             {
-                BinaryReader reader = new BinaryReader(S19File);
+                using BinaryReader reader = new BinaryReader(S19File);
                 bool fileEnd = false;
                 while (!fileEnd)
                 {

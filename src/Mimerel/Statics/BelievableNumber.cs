@@ -96,10 +96,11 @@ namespace Mimerel.Statics
                 this.max = ar.Max;
                 this.min = ar.Min;
                 this.standartDeviation = Statistics.StandartDeviation(numbers, this.average, true);
-                // The value is a percentage of the mean. Example: deviation 0.5 with mean 10 gives
-                // 5. A mean of 0 produces infinity or NaN, and neither passes the check below.
+                // The value is a percentage of the mean's size, so a negative mean still gives a
+                // positive value. Example: deviation 0.5 with mean 10 or -10 gives 5. A mean of 0
+                // produces infinity or NaN, and neither passes the check below.
                 this.coefficientOfVariance =
-                                 (this.standartDeviation / this.average) * 100;
+                                 (this.standartDeviation / Math.Abs(this.average)) * 100;
 
                 // A NaN coefficient compares false, so it always clears the flag.
                 if (this.coefficientOfVariance <= _beliavableDeviation)
