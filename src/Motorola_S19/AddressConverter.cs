@@ -13,41 +13,41 @@ namespace Motorola_S19
         /// </summary>
         public static uint ConvertLogicalPToGlobalP(uint LogicalP)
         {
-            byte Offset1 = (byte)(LogicalP >> 16);
-            UInt16 Offset2 = (UInt16)LogicalP;
-            if (Offset2 >= 0 && Offset2 <= 0x7FF)
+            byte Page = (byte)(LogicalP >> 16);
+            UInt16 Offset = (UInt16)LogicalP;
+            if (Offset >= 0 && Offset <= 0x7FF)
             {
-                return (UInt32)Offset2;
+                return Offset;
             }
-            else if (Offset2 >= 0x800 && Offset2 <= 0xBFF)
+            else if (Offset >= 0x800 && Offset <= 0xBFF)
             {
                 // Example: 0x050900 gives (5 << 10) + 0x100 + 0x100000, which is 0x101500.
-                return (((UInt32)Offset1) << 10) + (UInt32)(Offset2 - 0x800) + 0x100000;
+                return (((UInt32)Page) << 10) + (UInt32)(Offset - 0x800) + 0x100000;
             }
-            else if (Offset2 >= 0xC00 && Offset2 <= 0xFFF)
+            else if (Offset >= 0xC00 && Offset <= 0xFFF)
             {
-                return (UInt32)(Offset2 - 0xC00) + 0x13FC00;
+                return (UInt32)(Offset - 0xC00) + 0x13FC00;
             }
-            else if (Offset2 >= 0x1000 && Offset2 <= 0x1FFF)
+            else if (Offset >= 0x1000 && Offset <= 0x1FFF)
             {
-                return (((UInt32)Offset1) << 12) + (UInt32)(Offset2 - 0x1000);
+                return (((UInt32)Page) << 12) + (UInt32)(Offset - 0x1000);
             }
-            else if (Offset2 >= 0x2000 && Offset2 <= 0x3FFF)
+            else if (Offset >= 0x2000 && Offset <= 0x3FFF)
             {
-                return (UInt32)(Offset2 - 0x2000) + 0x0FE000;
+                return (UInt32)(Offset - 0x2000) + 0x0FE000;
             }
-            else if (Offset2 >= 0x4000 && Offset2 <= 0x7FFF)
+            else if (Offset >= 0x4000 && Offset <= 0x7FFF)
             {
-                return (UInt32)(Offset2 - 0x4000) + 0x7F4000;
+                return (UInt32)(Offset - 0x4000) + 0x7F4000;
             }
-            else if (Offset2 >= 0x8000 && Offset2 <= 0xBFFF)
+            else if (Offset >= 0x8000 && Offset <= 0xBFFF)
             {
                 // Example: 0x3C8010 gives (0x3C << 14) + 0x10 + 0x400000, which is 0x4F0010.
-                return ((((UInt32)Offset1) << 14) & 0xFFC000) + (UInt32)(Offset2 - 0x8000) + 0x400000;
+                return ((((UInt32)Page) << 14) & 0xFFC000) + (UInt32)(Offset - 0x8000) + 0x400000;
             }
-            else if (Offset2 >= 0xC000 && Offset2 <= 0xFFFF)
+            else if (Offset >= 0xC000 && Offset <= 0xFFFF)
             {
-                return (UInt32)(Offset2 - 0xC000) + 0x7FC000;
+                return (UInt32)(Offset - 0xC000) + 0x7FC000;
             }
             else
                 return 0xFFFFFF;
