@@ -75,7 +75,7 @@ namespace Motorola_S19
                 {
                     data[1] = (byte)(value >> 16);
                     data[2] = (byte)(value >> 8);
-                    data[3] = (byte)((value));
+                    data[3] = (byte)value;
 
                     //update checksum accordingto the address
                     byte sum = 0;
@@ -226,8 +226,7 @@ namespace Motorola_S19
                                 }
                                 byte checkSum = (byte)(GetByteFromStr(reader.ReadChar()) * 16 +
                                     GetByteFromStr(reader.ReadChar()));
-                                S19Element element = new S19Element(S19Type.Data, data, checkSum);
-                                this.elements.Add(element);
+                                this.elements.Add(new S19Element(S19Type.Data, data, checkSum));
                                 break;
                             }
                         // Record types other than S0, S1, S2 and S9 are skipped, and the next 'S'
