@@ -40,7 +40,6 @@ namespace System
         {
             if (list.Count > 0)
             {
-                float fAve = average;
                 float fVariance = 0f;
 
                 float fTemp;
@@ -48,7 +47,7 @@ namespace System
                 // cast throw InvalidCastException.
                 foreach (float num in list)
                 {
-                    fTemp = num - fAve;
+                    fTemp = num - average;
                     fVariance += fTemp * fTemp;
                 }
 
